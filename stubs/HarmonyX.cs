@@ -1,0 +1,6 @@
+// Stand-in for the one member of the HarmonyX fork that Lib.Harmony lacks.
+namespace HarmonyLib;
+public static class HarmonyXExtensions
+{
+    public static void UnpatchSelf(this Harmony harmony) => harmony.UnpatchAll(harmony.Id);
+}
